@@ -35,7 +35,7 @@ namespace UnityEngine
         /// <summary>One frame: a due scene load, then Start, Update and coroutines; time then moves by seconds × timeScale.</summary>
         public static void Step(float seconds)
         {
-            if (pending != null && pending.frames-- == 0) Load(pending);
+            if (pending != null) Load(pending);
             foreach (var b in Behaviours())
                 if (b.gameObject.activeInHierarchy && !b.started)
                 {
@@ -202,7 +202,7 @@ namespace UnityEngine
     public class AsyncOperation
     {
         public bool isDone;
-        internal int scene, frames;
+        internal int scene;
     }
 
     public static class AudioListener
@@ -245,11 +245,9 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        public static void LoadScene(int sceneBuildIndex) => Engine.pending = new AsyncOperation { scene = sceneBuildIndex };
+        public static void LoadScene(int sceneBuildIndex) => LoadSceneAsync(sceneBuildIndex);
 
-        /// <summary>Takes a frame longer than LoadScene, as an asynchronous load does.</summary>
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) =>
-            Engine.pending = new AsyncOperation { scene = sceneBuildIndex, frames = 1 };
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => Engine.pending = new AsyncOperation { scene = sceneBuildIndex };
 
         public static Scene GetActiveScene() => new Scene { buildIndex = Engine.scene };
     }
