@@ -218,12 +218,9 @@ public class GameController : MonoBehaviour
             // next button on the level page.
             if (LevelController.levelSelected == PlayerPrefs.GetInt("CurrentLevel"))
             {
-                LevelController.levelSelected++;
-                PlayerPrefs.SetInt("CurrentLevel", LevelController.levelSelected);
+                PlayerPrefs.SetInt("CurrentLevel", LevelController.levelSelected + 1);
             }
 
-            // When the highest level is won, the two increments leave levelSelected two above the
-            // won level.
             LevelController.levelSelected++;
             adCounter++;
         }
