@@ -221,7 +221,6 @@ public class GameController : MonoBehaviour
                 PlayerPrefs.SetInt("CurrentLevel", LevelController.levelSelected + 1);
             }
 
-            LevelController.levelSelected++;
             adCounter++;
         }
 

@@ -79,7 +79,7 @@ public class GameTests
     }
 
     [Fact]
-    public void WinShowsClearPanelAfterADelay_AndRaisesCurrentLevelOnlyFromTheHighest()
+    public void WinShowsClearPanelAfterADelay_RaisesCurrentLevelOnlyFromTheHighest_ReplayPlaysItAgain()
     {
         Assert.DoesNotContain("ClearPanel", Run("load 2", "click 1", "kill", "wait 1.4"));
         var shown = Run("wait 0.2");
@@ -87,7 +87,7 @@ public class GameTests
         Assert.Contains("Review", shown);
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(1, PlayerPrefs.GetInt("CurrentLevel"));
-        Assert.Equal(1, LevelController.levelSelected);
+        Assert.Contains("Level1", Run("click Replay"));
 
         shown = Run("pref Review 1", "load 2", "click 1", "kill", "wait 2");
         Assert.Contains("ClearPanel", shown);
@@ -107,7 +107,7 @@ public class GameTests
     {
         Assert.DoesNotContain("Review", Run("load 2", "click 1", "kill", "wait 2", "click No"));
         Assert.Equal(0, PlayerPrefs.GetInt("Review"));
-        Assert.DoesNotContain("Review", Run("click Replay", "kill", "kill", "wait 2", "click Yes"));
+        Assert.DoesNotContain("Review", Run("click Replay", "kill", "wait 2", "click Yes"));
         Assert.Equal(1, PlayerPrefs.GetInt("Review"));
     }
 
