@@ -230,10 +230,6 @@ namespace UnityEngine
     {
         public static void OpenURL(string url) => Console.WriteLine(url);
     }
-
-    public static class Random
-    {
-    }
 }
 
 namespace UnityEngine.SceneManagement
